@@ -47,6 +47,7 @@ namespace ElsaRia
             {
                 selectedProducts.ForEach(product => product.QtyPrint = value);
                 qtyPrint = value;
+                ShowTotalPrint();
             }
         }
 
@@ -54,6 +55,11 @@ namespace ElsaRia
         /// Number of labels to print, e.g. 3 selected products at 5 each gives 15.
         /// </summary>
         private int TotalPrint => QtyPrint * selectedProducts.Count;
+
+        private void ShowTotalPrint()
+        {
+            printQueueText.Text = "Total: " + FormatUtils.formatCurrency(TotalPrint) + " label";
+        }
 
         /// <summary>
         /// Runs once per typing pause; stopping the timer here keeps it from searching again every
@@ -80,6 +86,21 @@ namespace ElsaRia
             // Clearing first keeps repeated clicks from stacking previews.
             printContainer.Children.Clear();
             printContainer.Children.Add(new BarcodeItem(barcodeDatas));
+        }
+
+        /// <summary>
+        /// Opens the preview in the viewer, from which it is printed. The item leaves
+        /// printContainer while the viewer holds it, since an element has one parent, and comes
+        /// back when the viewer closes.
+        /// </summary>
+        private void printContainer_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            BarcodeItem barcodeItem = printContainer.Children[0] as BarcodeItem;
+            printContainer.Children.Clear();
+
+            ViewerWindow viewerWindow = new ViewerWindow(barcodeItem) { Owner = this };
+            viewerWindow.Closed += (s, args) => printContainer.Children.Add(barcodeItem);
+            viewerWindow.ShowDialog();
         }
 
         private void exitButton_Click(object sender, RoutedEventArgs e)
@@ -275,6 +296,7 @@ namespace ElsaRia
             }
 
             productsSelectedText.Text = selectedProducts.Count.ToString();
+            ShowTotalPrint();
             (productsSelectedText.Parent as StackPanel).Visibility = selectedProducts.Count > 0 ? Visibility.Visible : Visibility.Hidden;
 
             if (selectedProducts.Count > 0)
@@ -351,7 +373,7 @@ namespace ElsaRia
             var parent = VisualTreeHelper.GetParent(sender as Button) as StackPanel;
             TextBox qtyTextBox = parent.Children[1] as TextBox;
 
-            var newQty = int.Parse(qtyTextBox.Text) + 1;
+            var newQty = (int)FormatUtils.parseCurrency(qtyTextBox.Text) + 1;
             qtyTextBox.Text = FormatUtils.formatCurrency(newQty);
         }
 
@@ -364,7 +386,7 @@ namespace ElsaRia
             var parent = VisualTreeHelper.GetParent(sender as Button) as StackPanel;
             TextBox qtyTextBox = parent.Children[1] as TextBox;
 
-            var newQty = int.Parse(qtyTextBox.Text) - 1;
+            var newQty = (int)FormatUtils.parseCurrency(qtyTextBox.Text) - 1;
             qtyTextBox.Text = FormatUtils.formatCurrency(newQty);
         }
 
@@ -423,8 +445,15 @@ namespace ElsaRia
             e.Handled = _regex.IsMatch(e.Text);
         }
 
+        /// <summary>
+        /// The printer confirmed in the dialog becomes the one the viewer prints to; Cancel keeps
+        /// the current one.
+        /// </summary>
         private void editPrinterButton_Click(object sender, RoutedEventArgs e)
         {
+            PrintDialog printDialog = new PrintDialog();
+            if (printDialog.ShowDialog() == true)
+                AppState.Printer.PrinterName = printDialog.PrintQueue.FullName;
         }
 
         private void pageButton_MouseLeave(object sender, MouseEventArgs e)

@@ -34,6 +34,7 @@ namespace ElsaRia
             // that long.
             searchTimer.Interval = TimeSpan.FromMilliseconds(700);
             searchTimer.Tick += SearchTimer_Tick;
+            ShowTotalPrint();
         }
 
         /// <summary>

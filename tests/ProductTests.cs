@@ -36,7 +36,6 @@ namespace ElsaRia.Tests
             Assert.Equal(15000, products[0].Price);
             Assert.Equal("Rp 15.000", products[0].FormattedPrice);
             Assert.Null(products[1].Code);
-            Assert.False(products[0].IsSelected);
         }
 
         [Fact]

@@ -5,7 +5,7 @@ namespace ElsaRia.class_models.utilities
 {
     public static class FormatUtils
     {
-        private static readonly NumberFormatInfo numberFormat = new NumberFormatInfo { NumberGroupSeparator = ".", NumberDecimalSeparator = "," };
+        private static readonly NumberFormatInfo numberFormat = new NumberFormatInfo { NumberGroupSeparator = "." };
 
         /// <summary>
         /// Writes '.' between thousands, e.g. 1500 gives "1.500".

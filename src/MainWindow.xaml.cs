@@ -163,6 +163,12 @@ namespace ElsaRia
                 MessageBox.Show(ex.Message);
             }
 
+            // A request that times out is cancelled rather than failed.
+            catch (OperationCanceledException ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+
             // Reached after both the success path and the handled errors, so the overlay does not
             // stay up.
             loadingGrid.Visibility = Visibility.Collapsed;
@@ -252,8 +258,9 @@ namespace ElsaRia
                 border.BorderBrush = new SolidColorBrush(Colors.RoyalBlue);
                 border.Background = (SolidColorBrush)new BrushConverter().ConvertFromString("#DEDEFF");
 
-                productNameText.Text = product.Name;
-                productPriceText.Text = product.FormattedPrice;
+                var pr = selectedProducts[selectedProducts.Count - 1];
+                productNameText.Text = pr.Name;
+                productPriceText.Text = pr.FormattedPrice;
             }
 
             else

@@ -32,9 +32,10 @@ namespace ElsaRia
             PrintDialog pd = new PrintDialog();
 
             // Prints straight to the configured printer without showing the print dialog.
-            pd.PrintQueue = new System.Printing.PrintQueue(new PrintServer(), AppState.Printer.PrinterName);
-
-            PrintHelper.PrintNoPreview(pd, PrintHelper.GetFixedDocument(contentContainer, pd));
+            // The server and queue are released once the document has been sent.
+            using (PrintServer printServer = new PrintServer())
+            using (pd.PrintQueue = new System.Printing.PrintQueue(printServer, AppState.Printer.PrinterName))
+                PrintHelper.PrintNoPreview(pd, PrintHelper.GetFixedDocument(contentContainer, pd));
             button.IsEnabled = true;
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
-using System.Printing;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -10,18 +9,14 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using ElsaRia.class_models;
 using ElsaRia.class_models.utilities;
-using ElsaRia.Properties;
 using ElsaRia.prints.barcode_print;
 using MaterialDesignThemes.Wpf;
 using Newtonsoft.Json;
-using ZXing;
 
 namespace ElsaRia
 {
     public partial class MainWindow
     {
-        private Product currentProduct;
-
         private List<Product> products = new List<Product>();
         private DispatcherTimer searchTimer = new DispatcherTimer();
         private List<Product> selectedProducts = new List<Product>();

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Printing;
 using ElsaRia.prints.barcode_print;
-using ElsaRia.class_models;
 using ElsaRia.class_models.utilities;
 
 namespace ElsaRia

@@ -135,8 +135,8 @@ namespace ElsaRia
 
                             foreach (var item in data["menu"])
                             {
-                                Product web = item.ToObject<Product>();
-                                products.Add(web);
+                                Product product = item.ToObject<Product>();
+                                products.Add(product);
                             }
                         }
 

@@ -19,8 +19,8 @@ namespace ElsaRia.Tests
 
             foreach (var item in data["menu"])
             {
-                Product web = item.ToObject<Product>();
-                products.Add(web);
+                Product product = item.ToObject<Product>();
+                products.Add(product);
             }
             return products;
         }

@@ -25,9 +25,9 @@ namespace ElsaRia
         /// </summary>
         private void PrintButton_Click(object sender, RoutedEventArgs e)
         {
-            (sender as Button).IsEnabled = false;
-
             Button button = sender as Button;
+            button.IsEnabled = false;
+
             PrintDialog pd = new PrintDialog();
 
             // Prints straight to the configured printer without showing the print dialog.

@@ -153,13 +153,8 @@ namespace ElsaRia
                 }
             }
 
-            catch (HttpRequestException ex)
-            {
-                MessageBox.Show(ex.Message);
-            }
-
             // A request that times out is cancelled rather than failed.
-            catch (OperationCanceledException ex)
+            catch (Exception ex) when (ex is HttpRequestException || ex is OperationCanceledException)
             {
                 MessageBox.Show(ex.Message);
             }
